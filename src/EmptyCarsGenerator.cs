@@ -55,13 +55,13 @@ public class EmptyCarsGenerator : MonoBehaviour
             {
                 if (InfiniteCameraCanSeePoint(Camera.main, mark.position))
                 {
-                    bool car_black = false;
+                    bool car_blocked = false;
                     // Any object with a rigidbody on its root within 5 units blocks the spawn, so
                     // cars don't stack on an occupied mark.
                     Collider[] colliders = Physics.OverlapSphere(mark.position, 5);
                     foreach (Collider x in colliders)
-                        if (x.transform.root.GetComponent<Rigidbody>()) car_black = true;
-                    if (!car_black)
+                        if (x.transform.root.GetComponent<Rigidbody>()) car_blocked = true;
+                    if (!car_blocked)
                     {
                         cars.Add(Instantiate(cars_prefs[Random.Range(0, cars_prefs.Length)], mark.position, mark.rotation));
                         // After a spawn the timer starts at -0.3, so the next tick comes 0.35s
