@@ -6,13 +6,13 @@ using UnityEngine;
 /// </summary>
 public class BodyPartDamage : IDamageble
 {
-    CharLife rcharlife;
+    CharLife charLife;
     private float damageMult = 1;
 
     // Start is called before the first frame update
     void Start()
     {
-        rcharlife = GetComponentInParent<CharLife>();
+        charLife = GetComponentInParent<CharLife>();
 
         if(transform.name == "spine")
         {
@@ -33,6 +33,6 @@ public class BodyPartDamage : IDamageble
 
     public override void SetDamage(float vol = 1)
     {
-        rcharlife.SetDamage(vol*damageMult);
+        charLife.SetDamage(vol*damageMult);
     }
 }
