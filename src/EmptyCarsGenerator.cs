@@ -15,8 +15,8 @@ public class EmptyCarsGenerator : MonoBehaviour
     private int limit = 10;
     private float dist = 160;
 
-    private float t1;
-    private float intr = 0.05f;
+    private float timer;
+    private float interval = 0.05f;
 
     private int mark_i;
 
@@ -24,7 +24,7 @@ public class EmptyCarsGenerator : MonoBehaviour
     void Start()
     {
         // A random start phase staggers the ticks of separate generators.
-        t1 = intr * Random.value;
+        timer = interval * Random.value;
         RenderSettings.fog = true;
         cars = new List<Transform>();
         target = Camera.main.transform;
@@ -41,9 +41,9 @@ public class EmptyCarsGenerator : MonoBehaviour
 	// Update is called once per frame
 	void Update()
     {
-        t1 += Time.deltaTime;
-        if (t1 < intr) return;
-        t1 = 0;
+        timer += Time.deltaTime;
+        if (timer < interval) return;
+        timer = 0;
 
         if(cars.Count<limit)
         {
@@ -66,7 +66,7 @@ public class EmptyCarsGenerator : MonoBehaviour
                         cars.Add(Instantiate(cars_prefs[Random.Range(0, cars_prefs.Length)], mark.position, mark.rotation));
                         // After a spawn the timer starts at -0.3, so the next tick comes 0.35s
                         // later instead of 0.05s.
-                        t1 = -0.3f;
+                        timer = -0.3f;
                         return;
                     }
                 }

@@ -13,8 +13,8 @@ public class TreesLod : MonoBehaviour
     public float blockSize = 100;
     public float dist = 300;
 
-    float t1;
-    private float intr = 0.3f;
+    float timer;
+    private float interval = 0.3f;
 
     private Transform[] trees;
     List<TreesBlock> blocks;
@@ -71,8 +71,8 @@ public class TreesLod : MonoBehaviour
     {
         // The interval grows with dist, so 300 gives 0.3*6 = 1.8s. It uses dist before the LOD
         // bias scaling below.
-        intr = 0.3f * (dist / 50);
-        t1 = intr * Random.value;
+        interval = 0.3f * (dist / 50);
+        timer = interval * Random.value;
 
         parent_obj = new GameObject().transform;
         parent_obj.name = "TreesLod_" + transform.name;
@@ -100,10 +100,10 @@ public class TreesLod : MonoBehaviour
 
     void Update()
     {
-        // A frame longer than intr is not counted toward the timer.
-        if(Time.deltaTime < intr) t1 += Time.deltaTime;
-        if (t1 < intr) return;
-        t1 = 0;
+        // A frame longer than interval is not counted toward the timer.
+        if(Time.deltaTime < interval) timer += Time.deltaTime;
+        if (timer < interval) return;
+        timer = 0;
         foreach (TreesBlock t in blocks)
         {
             t.SetActive(Vector3.Distance(t.GetPos(), target.position) < dist);
