@@ -26,11 +26,11 @@ public class CameraFollowCar : MonoBehaviour
     {
         if(target)
         {
-            Vector3 pos = target.transform.forward;
-            transform.position = Vector3.Lerp(transform.position, target.position - pos*dist + Vector3.up*1, camera_speed_kof*Time.deltaTime);
+            Vector3 forward = target.transform.forward;
+            transform.position = Vector3.Lerp(transform.position, target.position - forward*dist + Vector3.up*1, camera_speed_kof*Time.deltaTime);
             // Fixed on the target it looks at the car itself, else 5 ahead of it.
             if (fixet_to_target) transform.LookAt(target.position);
-            else transform.LookAt(target.position + pos * 5);
+            else transform.LookAt(target.position + forward * 5);
         }
     }
 }

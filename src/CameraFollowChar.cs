@@ -17,12 +17,12 @@ public class CameraFollowChar : MonoBehaviour
     {
         if(target)
         {
-            Vector3 pos = target.transform.root.forward;
-            transform.forward = pos;
+            Vector3 forward = target.transform.root.forward;
+            transform.forward = forward;
             // Sits dist behind and 1 unit above the target, aims 5 units ahead, then shifts 0.2 to
             // the target's left.
-            transform.position = target.position - pos*dist + Vector3.up*1;
-            transform.LookAt(target.position + pos * 5);
+            transform.position = target.position - forward*dist + Vector3.up*1;
+            transform.LookAt(target.position + forward * 5);
             transform.position -= target.transform.right * 0.2f;
         }
     }
