@@ -39,7 +39,7 @@ public class WaterKill : MonoBehaviour
             CameraFollowCar.Inst.camera_speed_kof = 10;
             CameraFollowCar.Inst.fixet_to_target = true;
             CameraFollowChar.inst.enabled = false;
-            GameObject.Find("UserPanel").gameObject.SetActive(false);
+            GameObject.Find("UserPanel").SetActive(false);
         }
 
         if (c.transform.root.GetComponent<CharLife>() && c.transform.root.GetComponent<CharLife>().enabled)

@@ -75,7 +75,6 @@ public class GameObject : Object
         scene.Add(this);
     }
 
-    public GameObject gameObject => this;
     public Transform transform => (Transform)comps[0];
     public bool activeInHierarchy => active && (!transform.parent || transform.parent.gameObject.activeInHierarchy);
     public void SetActive(bool value) => active = value;
