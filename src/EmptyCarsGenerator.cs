@@ -95,11 +95,9 @@ public class EmptyCarsGenerator : MonoBehaviour
 
     private bool InfiniteCameraCanSeePoint(Camera camera, Vector3 point)
     {
-        {
-            Vector3 viewportPoint = camera.WorldToViewportPoint(point);
-            // Tests only that the point is in front of the camera. Screen edges and distance are
-            // ignored.
-            return (viewportPoint.z > 0.0f);
-        }
+        Vector3 viewportPoint = camera.WorldToViewportPoint(point);
+        // Tests only that the point is in front of the camera. Screen edges and distance are
+        // ignored.
+        return (viewportPoint.z > 0.0f);
     }
 }
